@@ -42,9 +42,7 @@ namespace SnagItADMgr
 			catch(Exception e)
 			{
 				int retVal = errRegisterFailed;
-				string displayName = Path.GetFileNameWithoutExtension(dllpath);
-				string msgTitle = displayName;
-				msgTitle += " Output Install Failed";
+				string msgTitle = Path.GetFileNameWithoutExtension(dllpath) + " Output Install Failed";
 				string strException = "";
 
 				// a missing file is reported by error code only
