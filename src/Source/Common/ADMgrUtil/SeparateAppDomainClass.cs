@@ -43,7 +43,6 @@ namespace SnagItADMgr
 			{
 				int retVal = errRegisterFailed;
 				string msgTitle = Path.GetFileNameWithoutExtension(dllpath) + " Output Install Failed";
-				string strException = "";
 
 				// a missing file is reported by error code only
 				if( e is FileNotFoundException )
@@ -52,8 +51,7 @@ namespace SnagItADMgr
 				}
 				else
 				{
-					strException = "Exception : " + e.Message;					
-					MessageBox.Show(strException, msgTitle);
+					MessageBox.Show("Exception : " + e.Message, msgTitle);
 				}
 
 				return retVal;
